@@ -390,6 +390,18 @@ public class BottlesMenuController : MonoBehaviour
 	
 	void BuyBottles(string prod_id)
 	{
+		// Only a paid answer grants the pack's gems and marks it bought.
+		if (!Billing.Purchase(prod_id))
+			return;
+		
+		foreach(BottlesButton button in BottlesButton.Instance.Buttons)
+		{
+			if(button.InAppPurchaseId == prod_id)
+			{
+				AddBottlesToTotalBottlesCount(button.BottlesCount);
+				MarkButtonAsBought(button.Id);
+			}
+		}
 	}
 	
 	static void ShareOnFacebook()
