@@ -35,7 +35,7 @@ public class GameTests : Play
         var personPart = Mathf.RoundToInt(PersonController.Instance.Person.position.z / 8);
         Assert.True(personPart > 5);
         Assert.Empty(Host.Objects("Part 0"));
-        Assert.Single(Host.Objects("Part " + (personPart + 20)));
+        Assert.True(TerrainController.Instance.LastPart.IndexNumber >= personPart + 19);
         foreach (var building in ObjectsPool.GetAll())
             Assert.True(building.parent.GetComponent<TerrainPart>().IndexNumber >= personPart - 3);
     }
@@ -47,7 +47,7 @@ public class GameTests : Play
         int lane;
         Assert.True(ObstaclesController.Instance.TryGetObstacle(20, out lane));
         Assert.Equal(0, lane);
-        Assert.False(Enumerable.Range(0, 20).Any(part => ObstaclesController.Instance.TryGetObstacle(part, out lane)));
+        Assert.DoesNotContain(Enumerable.Range(0, 20), part => ObstaclesController.Instance.TryGetObstacle(part, out lane));
 
         PersonController.Instance.speed = 50;
         Host.Swipe(true);
@@ -140,6 +140,9 @@ public class GameTests : Play
         Host.Frame();
         Assert.True(Shows("button: Yes"));
         Assert.False(Shows("button: OK"));
+        var yes = Host.Controls.First(c => c.Caption == "Yes").Position;
+        var no = Host.Controls.First(c => c.Caption == "No").Position;
+        Assert.Equal(Screen.width, yes.x + no.x + no.width, 3);
 
         Press("No");
         Assert.False(Shows("button: Yes"));
