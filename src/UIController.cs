@@ -406,7 +406,6 @@ public class UIController : MonoBehaviour
 
 		GUI.Label(new Rect(DistanceRect.x* Screen.width,DistanceRect.y* Screen.height,DistanceRect.width * Screen.width,DistanceRect.height* Screen.height), string.Empty,Distance);
 			
-		if (GUI.Button(	new Rect(pauseButtonsPos.x* Screen.width,(pauseButtonsPos.y+0.1f)* Screen.height,pauseButtonsPos.x * Screen.width,pauseButtonsPos.y* Screen.height),string.Empty,MainMenu))
 		{
 			GUI.Label(Tools.ScaledRect(deathScreenRightTextRect.x, deathScreenRightTextRect.y + y, deathScreenRightTextRect.width, deathScreenRightTextRect.height, true, false), string.Format("{0} m", StatsController.Instance.Distance), leftTextStyle);
 			y += deathScreenTextPadding;

@@ -54,7 +54,7 @@ public class GameTests : Play
         Assert.Equal(-2.5f, PersonController.Instance.Person.position.x);
         WaitUntil(() => StatsController.Instance.Distance > 170, 10);
         Assert.Equal(0, PlayerPrefs.GetInt("TotalGames"));
-        Assert.True(Shows("text: " + StatsController.Instance.Score));
+        Assert.True(Shows("text: " + StatsController.Instance.Score.ToString("N0")));
 
         Host.Swipe(false);
         Host.Swipe(false);
@@ -189,6 +189,8 @@ public class GameTests : Play
     {
         Facebook.FB.Logout();
         Crash();
+        foreach (var line in new[] { StatsController.Instance.Score.ToString("N0"), StatsController.Instance.Distance + " m", "0 ", "1 x" })
+            Assert.True(Shows("label: " + line), line);
 
         Press("deathScreenTwitterButton");
         Assert.Equal(1, Logged("Twitter: compose tweet \"I just made " + StatsController.Instance.Score));
