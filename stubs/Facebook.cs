@@ -8,7 +8,6 @@ namespace Facebook
 {
     public enum HttpMethod
     {
-        GET,
         POST
     }
 

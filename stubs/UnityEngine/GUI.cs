@@ -42,7 +42,6 @@ namespace UnityEngine
         public static bool Button(Rect position, Texture image) { return Host.Record("button", Caption(null, image, skin.button), position); }
         public static bool Button(Rect position, string text, GUIStyle style) { return Host.Record("button", Caption(text, null, style), position); }
 
-        public static void Label(Rect position, string text) { Label(position, text, skin.label); }
         public static void Label(Rect position, Texture image) { Label(position, image, skin.label); }
         public static void Label(Rect position, string text, GUIStyle style) { Host.Record("label", Caption(text, null, style), position); }
         public static void Label(Rect position, Texture image, GUIStyle style) { Host.Record("label", Caption(null, image, style), position); }

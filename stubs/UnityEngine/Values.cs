@@ -162,8 +162,7 @@ namespace UnityEngine
     {
         static readonly System.Random generator = new System.Random();
 
-        // The maximum is excluded, as in Unity's int form.
+        // The maximum is excluded, as in Unity.
         public static int Range(int min, int max) { return min >= max ? min : generator.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
     }
 }
