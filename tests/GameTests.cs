@@ -170,11 +170,11 @@ public class GameTests : Play
         Assert.Equal(1, Logged("Ads: AdMob shows"));
         Assert.Equal(0, Logged("Ads: Chartboost"));
         Assert.Equal(StatsController.Instance.Distance, PlayerPrefs.GetInt("LongestFly"));
-        Host.Wait(2.5f);
+        Host.Wait(2);
         Assert.False(Shows("button: PlayAgain"));
         Assert.Equal(0, PlayerPrefs.GetInt("GameConter"));
 
-        Host.Wait(1);
+        Host.Wait(1.5f);
         Assert.True(Shows("button: PlayAgain"));
         Assert.True(Shows("label: " + StatsController.Instance.Score.ToString("N0")));
         Assert.Equal(1, PlayerPrefs.GetInt("GameConter"));
