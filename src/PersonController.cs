@@ -78,13 +78,35 @@ public class PersonController : MonoBehaviour
         if (!AlcoConsumptionZero)
             Alcohol = Mathf.Max(Alcohol - alcoholConsumption * Time.deltaTime, 0f);
 
+        //The pickup of a part in the person's lane is taken
+        int pickupLane;
+        ObstaclesController.PickupType pickup;
+        var part = Mathf.RoundToInt(Person.position.z / TerrainController.PartLength);
+        if (ObstaclesController.Instance.TryGetPickup(part, out pickupLane, out pickup) && pickupLane == lane)
+            Take(part, pickup);
+
         //The run ends on a part whose obstacle is in the person's lane, or without alcohol
         int obstacleLane;
-        var part = Mathf.RoundToInt(Person.position.z / TerrainController.PartLength);
         if ((ObstaclesController.Instance.TryGetObstacle(part, out obstacleLane) && obstacleLane == lane) || Alcohol <= 0f)
         {
             running = false;
             GameController.Instance.GameOver();
         }
+    }
+
+    //Its object goes; a gem counts, and a power-up of a random type replaces the one on the person
+    private void Take(int part, ObstaclesController.PickupType pickup)
+    {
+        ObstaclesController.Instance.RemovePickup(part);
+        TerrainController.Instance.RemovePickup(part, pickup.ToString());
+
+        if (pickup == ObstaclesController.PickupType.Gem)
+        {
+            StatsController.Instance.AddBottle();
+            return;
+        }
+
+        PowerUp.UnattachPowerUps(gameObject);
+        gameObject.AddComponent<PowerUp>().powerUpType = (PowerUp.PowerUpType)Random.Range(0, 4);
     }
 }

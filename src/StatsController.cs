@@ -55,6 +55,12 @@ public class StatsController : MonoBehaviour
         Distance = metres;
     }
 
+    //A gem taken on the road
+    public void AddBottle()
+    {
+        BottlesCount++;
+    }
+
     public void ReportGameOver()
     {
         PlayerPrefs.SetInt("TotalGames", TotalGames + 1);

@@ -62,13 +62,27 @@ public class TerrainController : MonoBehaviour
 
         int lane;
         if (ObstaclesController.Instance.TryGetObstacle(index, out lane))
-        {
-            var obstacle = new GameObject("Obstacle");
-            obstacle.transform.parent = part.transform;
-            obstacle.transform.localPosition = new Vector3(lane * PersonController.Instance.laneWidth, 0, 0);
-        }
+            MakeOnLane("Obstacle", part, lane);
+
+        ObstaclesController.Instance.PlanPickup(index);
+        ObstaclesController.PickupType pickup;
+        if (ObstaclesController.Instance.TryGetPickup(index, out lane, out pickup))
+            MakeOnLane(pickup.ToString(), part, lane);
 
         BuildingsController.GenerateRoadsideBuildings(part.transform);
+    }
+
+    private static void MakeOnLane(string name, TerrainPart part, int lane)
+    {
+        var item = new GameObject(name);
+        item.transform.parent = part.transform;
+        item.transform.localPosition = new Vector3(lane * PersonController.Instance.laneWidth, 0, 0);
+    }
+
+    //Removes the pickup object of that name from a road part
+    public void RemovePickup(int index, string name)
+    {
+        Destroy(parts.Find(part => part.IndexNumber == index).transform.FindChild(name).gameObject);
     }
 
     //The part's buildings go back to the pool

@@ -89,21 +89,41 @@ public class GameTests : Play
     [Fact]
     public void HudButtonsToggleTheCameraAndShowThePowerUp()
     {
-        StartRun();
+        StartRun(tutorial: true);
         Assert.True(Shows("camera: FollowingCamera"));
         Press("cameraButton");
         Assert.True(Shows("camera: PersonCamera"));
         Assert.False(Shows("guitexture: alcoholBarLevel"));
 
-        PersonController.Instance.gameObject.AddComponent<PowerUp>().powerUpType = PowerUp.PowerUpType.WineBooster;
+        // Every part from 10 on gets a gem, then after a new start a power-up; the person swipes into part 10's.
+        PersonController.Instance.speed = 30;
+        TakePickupOnPart10(100, 0);
+        Assert.Equal("1", GameController.Instance.bottlesText.text);
+
+        TakePickupOnPart10(0, 100);
+        Assert.DoesNotContain(Host.Objects("PowerUp"), o => o.EndsWith(" 80.0)"));
         Host.Wait(0.2f);
-        Assert.True(Shows("button: wineBoosterIcon"));
+        Assert.True(Shows("button: " + new[] { "goldenStaffIcon", "wormholeIcon", "wineBoosterIcon", "tigerClawIcon" }[(int)PersonController.Instance.GetComponent<PowerUp>().powerUpType]));
         Assert.True(Shows("guitexture: alcoholBarLevel"));
         Assert.InRange(UIController.Instance.alcoholBar.Progress, 0.9f, 0.999f);
 
         Press("pauseButton");
         Assert.True(GameController.IsPaused);
         Assert.True(Shows("button: Resume"));
+    }
+
+    static void TakePickupOnPart10(int gemChance, int powerUpChance)
+    {
+        ObstaclesController.Instance.gemChance = gemChance;
+        ObstaclesController.Instance.powerUpChance = powerUpChance;
+        GameController.Instance.Restart();
+        int lane;
+        ObstaclesController.PickupType type;
+        Assert.True(ObstaclesController.Instance.TryGetPickup(10, out lane, out type));
+        Assert.Contains(type + " (" + (lane * 2.5f).ToString("0.0") + ", 0.0, 80.0)", Host.Objects(type.ToString()));
+        if (lane != 0)
+            Host.Swipe(lane < 0);
+        WaitUntil(() => !ObstaclesController.Instance.TryGetPickup(10, out lane, out type), 5);
     }
 
     [Fact]
