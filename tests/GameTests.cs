@@ -209,7 +209,7 @@ public class GameTests : Play
     {
         Facebook.FB.Logout();
         Crash();
-        foreach (var line in new[] { StatsController.Instance.Score.ToString("N0"), StatsController.Instance.Distance + " m", "0 ", "1 x" })
+        foreach (var line in new[] { StatsController.Instance.Score.ToString("N0"), StatsController.Instance.Distance + " m", StatsController.Instance.BottlesCount + " ", "1 x" })
             Assert.True(Shows("label: " + line), line);
 
         Press("deathScreenTwitterButton");
