@@ -315,9 +315,7 @@ public class BuildingsController : MonoBehaviour
         mountainsSequence = new List<int>(){ 0, }; 
         //Place on first road part
 
-        var buildingsCount = EnvironmentProperties.Instance.environments
-            .First(environment => environment.Type == Environment.EnvironmentType.Mountains)
-            .buildings.Count;
+        var buildingsCount = buildings.Count;
         
         
         var counter = 1;
@@ -343,34 +341,34 @@ public class BuildingsController : MonoBehaviour
             mountainsSequence.Add(2);
             counter++;
 
-            if(buildingsCount < 3)
+            if(buildingsCount < 4)
                 continue;
 
             random = UnityEngine.Random.Range(5, 15);
             // Odd counts are rounded up, giving an even 6 to 14 entries.
             for (var i = 0; i != (random % 2 == 0 ? random : random + 1); i++)
             {
-                mountainsSequence.Add((i % 2 == 0 && buildingsCount < 4) ? 3 : 4);
+                mountainsSequence.Add((i % 2 == 0 || buildingsCount < 5) ? 3 : 4);
                 counter++;
             }
 
-            if(buildingsCount < 5)
+            if(buildingsCount < 6)
                 continue;
 
             mountainsSequence.Add(5);
             counter++;
 
-            if(buildingsCount < 6)
+            if(buildingsCount < 7)
                 continue;
 
             random = UnityEngine.Random.Range(5, 15);
             for (var i = 0; i != (random % 2 == 0 ? random : random + 1); i++)
             {
-                mountainsSequence.Add((i % 2 == 0 && buildingsCount < 7) ? 6 : 7);
+                mountainsSequence.Add((i % 2 == 0 || buildingsCount < 8) ? 6 : 7);
                 counter++;
             }
 
-            if(buildingsCount < 8)
+            if(buildingsCount < 9)
                 continue;
 
             mountainsSequence.Add(8);

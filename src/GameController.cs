@@ -431,10 +431,13 @@ public class GameController : MonoBehaviour
 
     public static void Pause()
     {
-        // Calling again while paused does nothing; the pause UI is set only on the transition.
-        if (IsPaused)
+        // Calling again while paused does nothing, except during the resume countdown, which a
+        // pause cancels; the pause UI is set only on these transitions.
+        if (IsPaused && !Instance.isResuming)
             return;
 
+        Instance.isResuming = false;
+        Instance.countdownTexture.guiTexture.enabled = false;
         IsPaused = true;
         UIController.Instance.SetUiType(UIController.UIType.Pause);
         

@@ -282,9 +282,10 @@ public class MenuScreen : MonoBehaviour
             PlayerPrefs.SetInt("StoreArrow", 0);
         }
 
-        //storeArrow
+        //storeArrow, shown until the StoreArrow flag is set
         if (SelectModeSceneController.Instance != null
-            && SelectModeSceneController.Instance.CurrentType == SelectModeSceneController.UIType.StoreMenu)
+            && SelectModeSceneController.Instance.CurrentType == SelectModeSceneController.UIType.StoreMenu
+            && PlayerPrefs.GetInt("StoreArrow") == 0)
         {
 
             // Any scroll movement on the store screen sets the StoreArrow flag.
@@ -403,7 +404,7 @@ public class MenuScreen : MonoBehaviour
 
         GUIStyle rightStyle = new GUIStyle()
         {
-            font = fontLeft,
+            font = fontRight,
             alignment = TextAnchor.MiddleLeft,
             normal = {
                  textColor = new Color(0, 255.0f / 255, 255.0f / 255)

@@ -55,8 +55,7 @@ public class StatsMenuController : MonoBehaviour
             { "Max Gems:", string.Format("{0}", StatsController.Instance.MaxBottles) },
         };
 
-        // The inGameSkin font is passed as fontRight, but DisplayListPair uses fontLeft for both
-        // columns.
+        // The values are drawn in the inGameSkin font and the keys in the menuSkin font.
         MenuScreen.DisplayListPair(singleDic, menuSkin, inGameSkin.font, menuSkin.font,
             singleTextRect, singleTextPadding);
 

@@ -753,7 +753,8 @@ public class UIController : MonoBehaviour
 	
 	/// <summary>
 	/// Waiting for the end of the frame lets ReadPixels copy a fully rendered frame, including this
-	/// frame's GUI. A new screen-sized RGB24 texture, with no alpha, is created on every call.
+	/// frame's GUI. A new screen-sized RGB24 texture, with no alpha, is created on every call and
+	/// destroyed once encoded.
 	/// </summary>
 	IEnumerator TakeScreenshot()
 	{
@@ -767,6 +768,7 @@ public class UIController : MonoBehaviour
 		tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 		tex.Apply();
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy(tex);
 		
 		var wwwForm = new WWWForm();
 		// The PNG is sent as the "image" field of a multipart form, which the me/photos call

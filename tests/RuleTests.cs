@@ -65,6 +65,39 @@ public class RuleTests : Play
     }
 
     [Fact]
+    public void MountainStretchesWalkEveryMountainBuildingButNoLake()
+    {
+        StartRun();
+        PersonController.Instance.enabled = false;
+        ObstaclesController.Instance.minGap = 1000;
+        ObstaclesController.Instance.maxGap = 1001;
+        var environments = EnvironmentProperties.Instance.environments;
+        var prefabs = environments.SelectMany(environment => environment.buildings).ToList();
+        var lake = new GameObject("Lake").AddComponent<Building>();
+        lake.buildingType = Building.BuildingType.Lake;
+
+        for (var count = 1; count <= 9; count++)
+        {
+            var mountains = prefabs.Concat(prefabs).Take(count).ToList();
+            environments.Last().buildings = new[] { lake }.Concat(mountains).ToList();
+            GameController.Instance.Reset(1);
+
+            // The right building of each part made while the environment is Mountains.
+            var seen = new HashSet<string>();
+            for (var index = 1000; index < 5000 && !(seen.Count > 0 && BuildingsController.IsTown); index++)
+            {
+                var inMountains = BuildingsController.IsMountains;
+                var part = new GameObject("Part").AddComponent<TerrainPart>();
+                part.IndexNumber = index;
+                BuildingsController.GenerateRoadsideBuildings(part.transform);
+                if (inMountains)
+                    seen.UnionWith(Enumerable.Range(0, part.transform.childCount).Select(i => part.transform.GetChild(i)).Where(b => b.localPosition.x > 0).Select(b => b.gameObject.name));
+            }
+            Assert.Equal(mountains.Select(b => b.gameObject.name + "(Clone)").Distinct().OrderBy(n => n), seen.OrderBy(n => n));
+        }
+    }
+
+    [Fact]
     public void AdsRotateOnePerGameOverAndAnOutOfRangeCounterStartsOver()
     {
         StartRun();

@@ -34,8 +34,10 @@ namespace UnityEngine
             var gameObject = obj as GameObject;
             if (gameObject != null)
                 gameObject.DestroyTree();
-            else
+            else if (obj is Component)
                 ((Component)obj).Remove();
+            else
+                obj.destroyed = true;
         }
 
         // Copies the object with its children and components, field values included; references
