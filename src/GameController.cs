@@ -21,7 +21,7 @@ public class GameController : MonoBehaviour
 
     private GameObject currentCharacter;
     [HideInInspector]
-    public GameObject saveCharacterString;
+    public GameObject savedCharacter;
     private Vector3 savePersonCameraPosition;
 
 
@@ -133,19 +133,19 @@ public class GameController : MonoBehaviour
             // retextured, through the fixed child path 0/0/1.
             if ( PlayerPrefs.GetString("CharTwo") != "true" && PlayerPrefs.GetString("CharThree") != "true")
             {
-                this.TheFatDragonAnimation.transform.GetChild(0).transform.GetChild(0).transform.GetChild(1).transform.renderer.material.mainTexture = Char_One;
+                this.TheFatDragonAnimation.transform.GetChild(0).GetChild(0).GetChild(1).renderer.material.mainTexture = Char_One;
             }
             else if (PlayerPrefs.GetString("CharTwo") == "true" && PlayerPrefs.GetString("CharTwo_Buyed") == "true")
             {
-                this.TheFatDragonAnimation.transform.GetChild(0).transform.GetChild(0).transform.GetChild(1).transform.renderer.material.mainTexture = Char_two;
+                this.TheFatDragonAnimation.transform.GetChild(0).GetChild(0).GetChild(1).renderer.material.mainTexture = Char_two;
             }
             else if ( PlayerPrefs.GetString("CharThree") == "true" && PlayerPrefs.GetString("CharThree_Buyed") == "true")
             {
-                this.TheFatDragonAnimation.transform.GetChild(0).transform.GetChild(0).transform.GetChild(1).transform.renderer.material.mainTexture = Char_three;
+                this.TheFatDragonAnimation.transform.GetChild(0).GetChild(0).GetChild(1).renderer.material.mainTexture = Char_three;
             }
             else
             {
-                this.TheFatDragonAnimation.transform.GetChild(0).transform.GetChild(0).transform.GetChild(1).transform.renderer.material.mainTexture = Char_One;
+                this.TheFatDragonAnimation.transform.GetChild(0).GetChild(0).GetChild(1).renderer.material.mainTexture = Char_One;
             }
            
         }
@@ -162,14 +162,14 @@ public class GameController : MonoBehaviour
             Mode = (GameMode)PlayerPrefs.GetInt("GameMode", 0);
             StartTime = Time.time;
 
-            AudioController.PlayMusic((int)Mode == 0 ? sceneMusicNormal : sceneMusicSurvival);
+            AudioController.PlayMusic(Mode == GameMode.Normal ? sceneMusicNormal : sceneMusicSurvival);
 
             var camera = PlayerPrefs.GetInt("Camera", 0) == 1;
             PersonController.PersonView = camera ? PersonController.ViewType.FirstPerson : PersonController.ViewType.ThirdPerson;
 
             UIController.Instance.SetUiType(UIController.UIType.InGame);
 
-            RenderSettings.skybox = (int)Mode == 0 ? this.normalSkybox : this.survivalSkybox;
+            RenderSettings.skybox = Mode == GameMode.Normal ? this.normalSkybox : this.survivalSkybox;
 
             // BuildingsController.Restart plans with first = true and doesn't read terrain, so it
             // can run before TerrainController.Restart.
@@ -216,9 +216,9 @@ public class GameController : MonoBehaviour
 
             var data = new Dictionary<string, string> 
             {
-                { "GameMode", (int)Mode == 0 ? "Normal" : "Survival" },
+                { "GameMode", Mode == GameMode.Normal ? "Normal" : "Survival" },
                 { "IsTutorial", IsTutorial ? "Yes" : "No" },
-                { "PersonView", (int)PersonController.PersonView == 0 ? "FirstPerson" : "ThirdPerson" },
+                { "PersonView", PersonController.PersonView == PersonController.ViewType.FirstPerson ? "FirstPerson" : "ThirdPerson" },
                 { "Vehicle", vehicle }
             };
         }
@@ -257,7 +257,7 @@ public class GameController : MonoBehaviour
         multiplierText.text = string.Format("{0:N0}x", StatsController.Instance.Multiplier);
         bottlesText.text = string.Format("{0}", StatsController.Instance.BottlesCount);
 
-        if ((int)Mode == 0)
+        if (Mode == GameMode.Normal)
         {
             // Normal mode forces this flag on every frame.
             PersonController.Instance.AlcoConsumptionZero = true;
@@ -280,10 +280,10 @@ public class GameController : MonoBehaviour
     /// Otherwise the current camera position is saved first, and in fly mode the camera moves to
     /// 1.8 below and 3.8 behind Person.
     /// </summary>
-    public void ChangeCharacterOnScene(GameObject stringPerson, bool fromWormhole, GameObject character = null)
+    public void ChangeCharacterOnScene(GameObject person, bool fromWormhole, GameObject character = null)
     {
         if (fromWormhole)
-            saveCharacterString = stringPerson;
+            savedCharacter = person;
         else
             savePersonCameraPosition = PersonController.Instance.personCamera.transform.localPosition;
 
@@ -291,7 +291,7 @@ public class GameController : MonoBehaviour
         currentCharacter = null;
         
         if (character == null)
-            currentCharacter = (GameObject)Instantiate(stringPerson, stringPerson.transform.position, stringPerson.transform.rotation);
+            currentCharacter = (GameObject)Instantiate(person, person.transform.position, person.transform.rotation);
         else
             currentCharacter = (GameObject)Instantiate(character, character.transform.position, character.transform.rotation);
 
