@@ -108,13 +108,13 @@ public class BuildingsController : MonoBehaviour
                 // noLeft is false.
                 var count = Mathf.CeilToInt(200 / environment.period) * (building.noLeft ? 1 : 2);
                 
-                var newPo = new ObjectsPool.PoolElement
+                var poolElement = new ObjectsPool.PoolElement
                 {
                     obj = building.transform,
                     count  = count 
                 };
 
-                ObjectsPool.Instance.AddPoolElement(newPo);
+                ObjectsPool.Instance.AddPoolElement(poolElement);
             }
         }
     }
@@ -176,7 +176,7 @@ public class BuildingsController : MonoBehaviour
 
         for (var i = -delta; i != delta+1; i++)
         {
-            if (occupiedParts.Exists(i1 => i1 == partForPlacement + i))
+            if (occupiedParts.Exists(part => part == partForPlacement + i))
                 return true;
         }
 
@@ -242,11 +242,9 @@ public class BuildingsController : MonoBehaviour
     //Switch environment and return remaining parts count
     private int SwitchEnvironment()
     {
-        var count = 0;
-
         // Town always alternates with a random pick of RiseField or Mountains, so two non-town
         // environments never follow each other.
-        count = currentEnvironment.Type == Environment.EnvironmentType.Town 
+        var count = currentEnvironment.Type == Environment.EnvironmentType.Town 
             ? SetEnvironment(Tools.RandomBool ? Environment.EnvironmentType.RiseField : Environment.EnvironmentType.Mountains) 
             : SetEnvironment(Environment.EnvironmentType.Town);
 
@@ -272,8 +270,7 @@ public class BuildingsController : MonoBehaviour
     //Get building size in xz
     private static Vector3 GetBuildingSize(Building building)
     {
-       var meshBoxSize = Tools.GetScaledMeshSize(building.gameObject);
-        return meshBoxSize;
+        return Tools.GetScaledMeshSize(building.gameObject);
     }
 
 
@@ -389,10 +386,10 @@ public class BuildingsController : MonoBehaviour
     }
 
 
-    //Get neceptable building and set to this place
+    //Get an acceptable building and set it to this place
     private static Building GenerateBuilding(Transform parent, bool right, float delta)
     {
-        var count = 0;
+        var pick = 0;
 
         if (Instance.currentEnvironment.Type == Environment.EnvironmentType.Town || Instance.currentEnvironment.Type == Environment.EnvironmentType.RiseField)
         {
@@ -401,31 +398,31 @@ public class BuildingsController : MonoBehaviour
             // building the repeat is accepted.
             do
             {
-                count = UnityEngine.Random.Range(0, Instance.buildings.Count);
+                pick = UnityEngine.Random.Range(0, Instance.buildings.Count);
                 lastBuilding = right ? Instance.lastRightBuilding : Instance.lastLeftBuilding;
-            } while (count == lastBuilding && Instance.buildings.Count > 1);
+            } while (pick == lastBuilding && Instance.buildings.Count > 1);
         }
         else if (Instance.currentEnvironment.Type == Environment.EnvironmentType.Mountains)
         {
             // Mountains walk the sequence in order, each side keeping its own position starting
             // from -1.
-            count = right ? Instance.lastRightBuilding : Instance.lastLeftBuilding;
-            count++;
+            pick = right ? Instance.lastRightBuilding : Instance.lastLeftBuilding;
+            pick++;
         }
 
         // Stored before the occupancy and noLeft checks, so a skipped slot still advances the
         // sequence.
         if (right)
-            Instance.lastRightBuilding = count;
+            Instance.lastRightBuilding = pick;
         else
-            Instance.lastLeftBuilding = count;
+            Instance.lastLeftBuilding = pick;
 
-        var index = Instance.currentEnvironment.Type == Environment.EnvironmentType.Mountains ? Instance.mountainsSequence[count] : count;
+        var index = Instance.currentEnvironment.Type == Environment.EnvironmentType.Mountains ? Instance.mountainsSequence[pick] : pick;
 
         if(Instance.currentEnvironment.Type == Environment.EnvironmentType.Mountains)
         {
         
-        Debug.Log(string.Format("Building number: {0}, Instance.mountainsSequence count: {1}, current index: {2}", count, Instance.mountainsSequence.Count, index));
+        Debug.Log(string.Format("Building number: {0}, Instance.mountainsSequence count: {1}, current index: {2}", pick, Instance.mountainsSequence.Count, index));
         Debug.Log(string.Format("Instance.buildings Count: {0}", Instance.buildings.Count));
         }
         var building = Instance.buildings[index];
@@ -469,7 +466,7 @@ public class BuildingsController : MonoBehaviour
     [Serializable]
     public class Environment
     {
-        public BuildingsController.Environment.EnvironmentType Type;
+        public EnvironmentType Type;
         public List<Building> buildings;
         public int lenght;
         public float period;
