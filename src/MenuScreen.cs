@@ -167,7 +167,7 @@ public class MenuScreen : MonoBehaviour
                 CreateGuiTexture("Cloud", transform, Vector3.zero, cloud.image);
 
             cloud.guiTexture.transform.localScale =
-                new Vector3((float)cloud.image.width * cloudsSize, (float)cloud.image.height * cloudsSize / ((float)Screen.height / (float)Screen.width), 1);
+                new Vector3(cloud.image.width * cloudsSize, cloud.image.height * cloudsSize / ((float)Screen.height / Screen.width), 1);
         }
 
         ResetCloudsDeltaTime();
@@ -387,7 +387,7 @@ public class MenuScreen : MonoBehaviour
     /// dictionary enumeration order.
     /// </summary>
     public static void DisplayListPair(
-        Dictionary<string, string> lists,
+        Dictionary<string, string> pairs,
         GUISkin skin, Font fontRight, Font fontLeft,
         Rect rect, Vector2 padding)
     {
@@ -398,7 +398,7 @@ public class MenuScreen : MonoBehaviour
             font = fontLeft,
             alignment = TextAnchor.MiddleRight,
             normal = {
-                 textColor = new Color(255.0f / 255, 255.0f / 255, 255.0f / 255)
+                 textColor = Color.white
             }
         };
 
@@ -407,22 +407,22 @@ public class MenuScreen : MonoBehaviour
             font = fontRight,
             alignment = TextAnchor.MiddleLeft,
             normal = {
-                 textColor = new Color(0, 255.0f / 255, 255.0f / 255)
+                 textColor = Color.cyan
             }
         };
 
         var height = 0f;
 
-        foreach (var list in lists)
+        foreach (var pair in pairs)
         {
             GUI.Label(
                 Tools.ScaledRect(rect.x - padding.x / 2, rect.y + height, rect.width / 2, rect.height),
-                list.Key,
+                pair.Key,
                 leftStyle);
 
             GUI.Label(
                 Tools.ScaledRect(rect.x + padding.x / 2, rect.y + height, rect.width / 2, rect.height),
-                list.Value,
+                pair.Value,
                 rightStyle);
 
             height += padding.y;

@@ -40,7 +40,7 @@ public class StatsMenuController : MonoBehaviour
             font = menuSkin.font,
             alignment = TextAnchor.MiddleCenter,
             normal = {
-                 textColor = new Color(0.0f / 255, 255.0f / 255, 255.0f / 255)
+                 textColor = Color.cyan
             }
         };
 

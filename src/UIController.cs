@@ -322,7 +322,7 @@ public class UIController : MonoBehaviour
 			// "YES", it has not been answered this session, and the user has not already rated.
 			// Missing int keys read as 0, so with no saved counts 0 > 0 is false and the normal
 			// death screen is drawn.
-			if(PlayerPrefs.GetInt("GameConter") > PlayerPrefs.GetInt("RateCounter") && PlayerPrefs.GetString("CanRate") == "YES" && isRateUS == false && PlayerPrefs.GetString("RateUS") != "true")
+			if(PlayerPrefs.GetInt("GameConter") > PlayerPrefs.GetInt("RateCounter") && PlayerPrefs.GetString("CanRate") == "YES" && !isRateUS && PlayerPrefs.GetString("RateUS") != "true")
 			{
 				DrawRateUs();
 			}
@@ -371,12 +371,6 @@ public class UIController : MonoBehaviour
 			GameController.Instance.Reset(0);
 		}
 		
-		GUIStyle textStyle = new GUIStyle();
-		textStyle.font = deathScreenTextFont;
-		textStyle.alignment = TextAnchor.MiddleCenter;
-		textStyle.normal.textColor = Color.green;
-		
-		
 		
 		GUI.Label(new Rect(TittleRect.x* Screen.width,TittleRect.y* Screen.height,TittleRect.width * Screen.width,TittleRect.height* Screen.height), string.Empty,DeathText);
 		
@@ -385,11 +379,6 @@ public class UIController : MonoBehaviour
 		headerStyle.alignment = TextAnchor.MiddleCenter;
 		headerStyle.normal.textColor = Color.green;
 		GUI.Label(Tools.ScaleRect(deathScreenScoreRect, true, false), string.Format("{0:N0}", StatsController.Instance.Score),headerStyle);
-		
-		GUIStyle BestStyle = new GUIStyle();
-		BestStyle.font = menuSkin.font;
-		BestStyle.alignment = TextAnchor.MiddleRight;
-		BestStyle.normal.textColor = Color.white;
 		
 		GUIStyle leftTextStyle = new GUIStyle();
 		leftTextStyle.font = Rightfont;
@@ -461,17 +450,12 @@ public class UIController : MonoBehaviour
 
 	/// <summary>
 	/// Buttons act only when handleTap is true. When it is false, the buttons are still drawn but
-	/// taps are ignored, and text1 gets a white active text color.
+	/// taps are ignored.
 	/// </summary>
 	void DrawPauseMenu(bool handleTap)
 	{
 		GUI.skin = menuSkin;
 
-		
-		GUIStyle text1 = new GUIStyle(GUI.skin.button)
-		{
-			active = { textColor = !handleTap ? Color.white : new Color(0.2f, 0, 0) }
-		};
 		
 		float y = 0;
 		
@@ -520,51 +504,41 @@ public class UIController : MonoBehaviour
 			}
 		}
 		
-		GUIStyle headerStyle = new GUIStyle()
-		{
-			font = menuSkin.font,
-			alignment = TextAnchor.MiddleRight,
-			normal={
-			textColor = new Color(1,1,1),
-			}
-		};
-		
-		
-		GUIStyle rigthTextStyle = new GUIStyle()
+		GUIStyle rightTextStyle = new GUIStyle()
 		{
 			font = Resources.Load("Mido-score") as Font,
 			alignment = TextAnchor.MiddleLeft,
 			normal={
-			textColor = new Color(0,1,1),
+			textColor = Color.cyan,
 			}
 		};
-		// This adds to the default fontSize of 0, so the value text is size 40. Line 480 replaces
-		// the cyan color set above with white.
-		rigthTextStyle.fontSize = rigthTextStyle.fontSize + 40;
-		rigthTextStyle.normal.textColor = Color.white;
+		// This adds to the default fontSize of 0, so the value text is size 40. The next line
+		// replaces the cyan color set above with white.
+		rightTextStyle.fontSize = rightTextStyle.fontSize + 40;
+		rightTextStyle.normal.textColor = Color.white;
 		
 		
 		y = 0;
 		
 		GUI.Label(new Rect(ScoreRect.x* Screen.width,ScoreRect.y* Screen.height,ScoreRect.width * Screen.width,ScoreRect.height* Screen.height), string.Empty,Score);
 		
-		GUI.Label(Tools.ScaledRect(pauseMenuRightTextRect.x, pauseMenuRightTextRect.y + y, pauseMenuRightTextRect.width, pauseMenuRightTextRect.height, true, false), string.Format("{0:N0}", StatsController.Instance.Score),rigthTextStyle);
+		GUI.Label(Tools.ScaledRect(pauseMenuRightTextRect.x, pauseMenuRightTextRect.y + y, pauseMenuRightTextRect.width, pauseMenuRightTextRect.height, true, false), string.Format("{0:N0}", StatsController.Instance.Score),rightTextStyle);
 		y += pauseMenuTextPadding;
 		
 		
 		GUI.Label(new Rect(PauseDistanceRect.x* Screen.width,PauseDistanceRect.y* Screen.height,PauseDistanceRect.width * Screen.width,PauseDistanceRect.height* Screen.height), string.Empty,Distance);
 		
-		GUI.Label(Tools.ScaledRect(pauseMenuRightTextRect.x, pauseMenuRightTextRect.y + y, pauseMenuRightTextRect.width, pauseMenuRightTextRect.height, true, false), string.Format("{0} m", StatsController.Instance.Distance),rigthTextStyle);
+		GUI.Label(Tools.ScaledRect(pauseMenuRightTextRect.x, pauseMenuRightTextRect.y + y, pauseMenuRightTextRect.width, pauseMenuRightTextRect.height, true, false), string.Format("{0} m", StatsController.Instance.Distance),rightTextStyle);
 		y += pauseMenuTextPadding;
 		
 		GUI.Label(new Rect(PauseGemRect.x* Screen.width,PauseGemRect.y* Screen.height,PauseGemRect.width * Screen.width,PauseGemRect.height* Screen.height), string.Empty,Gems);
 		
-		GUI.Label(Tools.ScaledRect(pauseMenuRightTextRect.x, pauseMenuRightTextRect.y + y, pauseMenuRightTextRect.width, pauseMenuRightTextRect.height, true, false), string.Format("{0}", StatsController.Instance.BottlesCount),rigthTextStyle);
+		GUI.Label(Tools.ScaledRect(pauseMenuRightTextRect.x, pauseMenuRightTextRect.y + y, pauseMenuRightTextRect.width, pauseMenuRightTextRect.height, true, false), string.Format("{0}", StatsController.Instance.BottlesCount),rightTextStyle);
 		y += pauseMenuTextPadding;
 		
 		GUI.Label(new Rect(PauseMultiplierRect.x* Screen.width,PauseMultiplierRect.y* Screen.height,PauseMultiplierRect.width * Screen.width,PauseMultiplierRect.height* Screen.height), string.Empty,Multiplier);
 		
-		GUI.Label(Tools.ScaledRect(pauseMenuRightTextRect.x, pauseMenuRightTextRect.y + y, pauseMenuRightTextRect.width, pauseMenuRightTextRect.height, true, false), string.Format("{0}x", StatsController.Instance.Multiplier),rigthTextStyle);
+		GUI.Label(Tools.ScaledRect(pauseMenuRightTextRect.x, pauseMenuRightTextRect.y + y, pauseMenuRightTextRect.width, pauseMenuRightTextRect.height, true, false), string.Format("{0}x", StatsController.Instance.Multiplier),rightTextStyle);
 		
 	}
 	

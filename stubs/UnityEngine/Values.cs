@@ -121,6 +121,7 @@ namespace UnityEngine
         }
 
         public static Color white { get { return new Color(1, 1, 1); } }
+        public static Color cyan { get { return new Color(0, 1, 1); } }
         public static Color black { get { return new Color(0, 0, 0); } }
         public static Color green { get { return new Color(0, 1, 0); } }
     }
