@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class chartboostShow : MonoBehaviour
 {
-	private static readonly Dictionary<string, string> appIds1 = new Dictionary<string, string>
+	private static readonly Dictionary<string, string> appIds = new Dictionary<string, string>
 	{
 		{
 			"IOS",

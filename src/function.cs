@@ -11,8 +11,8 @@ public class function : MonoBehaviour
 			Dictionary<string, object> dictionary = (Dictionary<string, object>)Plist.readPlistSource(ES2.Load<string>(GamePublic.sceneObjectFile + "?tag=Ratting"));
 			if (dictionary["CanshowCustomPopup"].ToString() == "YES")
 			{
-				string text = dictionary["custom_popup_name"].ToString();
-				string text2 = dictionary["custom_popup_text"].ToString();
+				string popupName = dictionary["custom_popup_name"].ToString();
+				string popupText = dictionary["custom_popup_text"].ToString();
 			}
 		}
 	}
